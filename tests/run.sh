@@ -76,19 +76,19 @@ test_console_mode_rotates_until_ctrl_c() {
 }
 
 test_service_mode_logs_to_its_file_and_runs_every_interval() {
-	install || return
-	mkdir -p "$t/svc" && touch "$t/svc/C:\\BstHdLogRotatorSvc.log"
+	local log="$t/svc/C:\\BstHdLogRotatorSvc.log"
+	install && mkdir -p "$t/svc" && touch "$log" || return
 	start
-	wait_runs "$t/svc/C:\\BstHdLogRotatorSvc.log" 1 20 || return
+	wait_runs "$log" 1 20 || return
 	local first=$SECONDS
 	sleep 50
-	wait_runs "$t/svc/C:\\BstHdLogRotatorSvc.log" 2 25 || return
+	wait_runs "$log" 2 25 || return
 	local gap=$((SECONDS - first))
 	[ "$gap" -ge 55 ] || { echo "second run after $gap s, not about a minute"; return 1; }
 	stop TERM
 	local rc=$?
 	[ "$rc" = 0 ] || { echo "exit code $rc after SIGTERM"; return 1; }
-	diff <(expected_log 2) "$t/svc/C:\\BstHdLogRotatorSvc.log" || return
+	diff <(expected_log 2) "$log" || return
 	[ ! -s "$t/out" ] || { echo "logged to the console too:"; cat "$t/out"; return 1; }
 }
 
