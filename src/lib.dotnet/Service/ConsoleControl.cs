@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 namespace BrilaLix.renviNo.LogRotatorService
 {
-	public	 class ConsoleControl
+	public class ConsoleControl
 	{
 		public delegate bool Handler(CtrlType ctrlType);
 		[DllImport("Kernel32", EntryPoint="SetConsoleCtrlHandler")]
